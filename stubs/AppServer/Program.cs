@@ -131,7 +131,11 @@ namespace AppServer
             ErrorCount = Delta is byte[] ? 0 : 1;
             if (Delta is byte[])
                 lock (g_proveedores)
-                    g_proveedores[ProviderName] = Paquetes(ProviderName).Concat(new[] { (byte[])Delta }).ToList();
+                {
+                    if (!g_proveedores.ContainsKey(ProviderName))
+                        g_proveedores[ProviderName] = new List<byte[]>();
+                    g_proveedores[ProviderName].Add((byte[])Delta);
+                }
             return null;
         }
 
