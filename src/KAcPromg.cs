@@ -607,13 +607,15 @@ namespace KAcPromgBD
 
         /// <summary>
         /// Must be called before any service method. It stores the two endpoint values so
-        /// InicializaServer can rebuild the channel, and it replaces com without closing the
-        /// previous channel.
+        /// InicializaServer can rebuild the channel, and it aborts the previous channel before
+        /// replacing com.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<IProgramGatewayService>(valueA, valueB).Channel;
         }
 
