@@ -128,9 +128,9 @@ namespace KAcPromgBD
                 catch (TimeoutException ex)
                 {
 
-                    // A timeout is shown to the user as the inactivity message from the Message
-                    // field, asking them to sign in again.
-                    throw new COMException(ex.GetType().FullName + Message);
+                    // A timeout is shown to the user as the inactivity message from the
+                    // MensajeInactividad field, asking them to sign in again.
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -158,7 +158,7 @@ namespace KAcPromgBD
                 catch (TimeoutException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -187,7 +187,7 @@ namespace KAcPromgBD
                 catch (TimeoutException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -219,7 +219,7 @@ namespace KAcPromgBD
                 catch (TimeoutException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -254,7 +254,7 @@ namespace KAcPromgBD
                 catch (TimeoutException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -344,11 +344,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + Message);
+                    throw new COMException(ex.GetType().FullName + MensajeInactividad);
                 }
 
                 catch (Exception ex)
@@ -375,11 +375,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -406,11 +406,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -438,11 +438,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -469,11 +469,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -501,11 +501,11 @@ namespace KAcPromgBD
                 catch (CommunicationException ex)
                 {
 
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (TimeoutException ex)
                 {
-                    throw new COMException(ex.GetType().FullName + "  " + Message);
+                    throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
                 }
                 catch (Exception ex)
                 {
@@ -581,7 +581,7 @@ namespace KAcPromgBD
         /// User-facing text for dropped connections and timeouts, added after the exception type
         /// name by several of the handlers.
         /// </summary>
-        string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KAcPromg()
         {
