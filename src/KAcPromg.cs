@@ -574,8 +574,8 @@ namespace KAcPromgBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
 
         /// <summary>
         /// User-facing text for dropped connections and timeouts, added after the exception type
@@ -596,7 +596,7 @@ namespace KAcPromgBD
             // Rebuilds the channel from the endpoint values kept by the last Set_Appserver; after
             // a fault the old channel cannot be reused, so a new one is required before logging in
             // again.
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_servidor, g_puerto);
 
             // Replays the last login with the credentials kept in g_data_in, so a reconnect before
             // any successful ProgramLogin sends null and the cast inside ProgramLogin fails.
@@ -606,14 +606,14 @@ namespace KAcPromgBD
         }
 
         /// <summary>
-        /// Must be called before any service method. It stores the two endpoint values so
-        /// InicializaServer can rebuild the channel, and it aborts the previous channel before
-        /// replacing com.
+        /// Must be called before any service method. It stores the server (valueA) and its port
+        /// (valueB) so InicializaServer can rebuild the channel, and it aborts the previous channel
+        /// before replacing com.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = valueA;
+            g_puerto = valueB;
             if (com != null)
                 ((IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<IProgramGatewayService>(valueA, valueB).Channel;
