@@ -68,7 +68,7 @@ namespace KAcPromgBD
                 // Params is never DBNull here because the line above replaces it with "", so a
                 // scalar or string is wrapped as a one-element array to fit the service's object[]
                 // signature.
-                var vBArrNetParam = Params is object[] && !(Params is DBNull) ? (object[])Params : new object[1] { Params };
+                var vBArrNetParam = Params is object[] ? (object[])Params : new object[1] { Params };
                 object obj;
                 try
                 {
@@ -323,7 +323,7 @@ namespace KAcPromgBD
                 if (pDataIN is System.DBNull)
                     arr = new Object[1] { "" }; // EJECUTAR SIN PARAMETROS
                 else
-                    arr = ((Object[])pDataIN);
+                    arr = (Object[])pDataIN;
 
 
                 try
@@ -632,10 +632,10 @@ namespace KAcPromgBD
         public void Dispose()
         {
             if (com != null)
-                if (((IClientChannel)(com)).State == CommunicationState.Faulted)
-                    ((IClientChannel)(com)).Abort();
+                if (((IClientChannel)com).State == CommunicationState.Faulted)
+                    ((IClientChannel)com).Abort();
                 else
-                    ((ICommunicationObject)((IClientChannel)(com))).Close();
+                    ((IClientChannel)com).Close();
         }
         #endregion
     }
