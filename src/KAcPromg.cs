@@ -275,12 +275,11 @@ namespace KAcPromgBD
                 try
                 {
                     g_data_in = p_data_in;
-                    var vBConexion = ((Object[])p_data_in);
                     Object[] MytxtConnection;
                     int Myoperacion;
 
 
-                    Myoperacion = com.ProgramLogin(vBConexion, out MytxtConnection, out p_txtError);
+                    Myoperacion = com.ProgramLogin((Object[])p_data_in, out MytxtConnection, out p_txtError);
                     p_data_out = MytxtConnection;
 
 
@@ -425,9 +424,8 @@ namespace KAcPromgBD
             {
                 try
                 {
-                    var v_BArrPrograma = ((Object[])pArrPrograma);
                     Object[] vBObjReturn;
-                    com.BuscarPathProgramaArreglo(v_BArrPrograma, pStParams, pStTipUsua, pStCodUsua, out vBObjReturn);
+                    com.BuscarPathProgramaArreglo((Object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out vBObjReturn);
                     pDataOUT = vBObjReturn;
                 }
 
@@ -455,10 +453,7 @@ namespace KAcPromgBD
             {
                 try
                 {
-                    var v_BArrPrograma = ((Object[])pDataIN);
-                    int li;
-                    li = com.GenerarRMT(v_BArrPrograma);
-                    return li;
+                    return com.GenerarRMT((Object[])pDataIN);
                 }
 
 
@@ -489,8 +484,7 @@ namespace KAcPromgBD
                 {
 
 
-                    var v_BArrPrograma = ((Object[])pDataIN);
-                    com.AsignaEmpresa(v_BArrPrograma);
+                    com.AsignaEmpresa((Object[])pDataIN);
                 }
 
 
@@ -523,10 +517,9 @@ namespace KAcPromgBD
             {
                 try
                 {
-                    var v_BArrPrograma = ((Object[])pDataIN);
                     Object[] vBObjReturn;
                     int li;
-                    li = com.EjecutarSQL(v_BArrPrograma, out vBObjReturn, out pStError);
+                    li = com.EjecutarSQL((Object[])pDataIN, out vBObjReturn, out pStError);
                     pDataOUT = vBObjReturn;
                     return li;
                 }
@@ -539,22 +532,18 @@ namespace KAcPromgBD
                 catch (CommunicationException)
                 {
                     InicializaServer();
-                    // The array is cast again from pDataIN because variables declared inside the
-                    // try block are not in scope here.
-                    var v_BArrPrograma = ((Object[])pDataIN);
                     Object[] vBObjReturn;
                     int li;
-                    li = com.EjecutarSQL(v_BArrPrograma, out vBObjReturn, out pStError);
+                    li = com.EjecutarSQL((Object[])pDataIN, out vBObjReturn, out pStError);
                     pDataOUT = vBObjReturn;
                     return li;
                 }
                 catch (TimeoutException)
                 {
                     InicializaServer();
-                    var v_BArrPrograma = ((Object[])pDataIN);
                     Object[] vBObjReturn;
                     int li;
-                    li = com.EjecutarSQL(v_BArrPrograma, out vBObjReturn, out pStError);
+                    li = com.EjecutarSQL((Object[])pDataIN, out vBObjReturn, out pStError);
                     pDataOUT = vBObjReturn;
                     return li;
                 }
